@@ -26,10 +26,10 @@ namespace Torrimex.Navsuite.SingletonManagement
             string singletonTypeName = singletonType.FullName;
             lock (_InstantiatedSingletons)
             {
-                InstantiationState currentInstatiationState = InstantiationState.NotInstantiated;
+                InstantiationState currentInstantiationState = InstantiationState.NotInstantiated;
                 if (_InstantiatedSingletons.ContainsKey(singletonTypeName))
                 {
-                    currentInstatiationState = _InstantiatedSingletons[singletonTypeName];
+                    currentInstantiationState = _InstantiatedSingletons[singletonTypeName];
                 }
 
                 // Logs the requested state on every call, even when it equals the stored one.
@@ -44,7 +44,7 @@ namespace Torrimex.Navsuite.SingletonManagement
 
                 // The key check alone decides here: an absent type is added, and an existing type
                 // is overwritten.
-                if (currentInstatiationState == InstantiationState.NotInstantiated && !_InstantiatedSingletons.ContainsKey(singletonTypeName))
+                if (currentInstantiationState == InstantiationState.NotInstantiated && !_InstantiatedSingletons.ContainsKey(singletonTypeName))
                 {
                     _InstantiatedSingletons.Add(singletonTypeName, instantiationState);
                 }
